@@ -8,6 +8,12 @@ using System;
 /// </summary>
 public class EvalueResult {
 
+    public const int HIGH_CARD = HandValueType.HIGH_CARD;
+    public const int ONE_PAIR = HandValueType.ONE_PAIR;
+    public const int ONE_THREE_OF_KIND = HandValueType.THREE_OF_A_KIND;
+    public const int FOUR_OF_KIND = HandValueType.FOUR_OF_A_KIND;
+    public const int STRAINGHT = HandValueType.STRAIGHT;
+
     private int handValueType;
     private SimpleCard[] simpleCards;
 

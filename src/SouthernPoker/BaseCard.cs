@@ -148,7 +148,7 @@ namespace SouthernPoker
 		}
 
 		public int getScore(){
-			string rankString = RANK_SYMBOLS[rank];
+			string rankString = RANK_TEXTUTE_SYMBOLS[rank];
 			if(rankString == "1")
 				rankString = "15";
 			return int.Parse(rankString);
