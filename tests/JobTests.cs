@@ -48,6 +48,7 @@ public class JobTests
 		Game.click(s, "3s", "play");
 		s.runUntilHumanActs();
 		Assert.Equal(new[] { -60, 60, 0, 0 }, s.players.Select(p => p.score));
+		Assert.Same(s.players[1], s.table.getActor());
 	}
 
 	[Fact]
@@ -174,11 +175,11 @@ public class JobTests
 	[Fact]
 	public void soundTurnsOffAndOn()
 	{
-		TableScene s = Game.start();
+		TableScene s = Game.deal(YOU, BOT1, BOT2, BOT3);
 		Assert.Equal("Sound off.", s.command("sound"));
 		Assert.True(s.volumeOff.gameObject.activeSelf);
 		Assert.False(s.volumeOn.gameObject.activeSelf);
-		Assert.DoesNotContain("~", Game.stdout(() => { Game.click(s, "noxam", Game.hand(s.players[0]).Substring(0, 2), "play"); s.runUntilHumanActs(); }));
+		Assert.DoesNotContain("~", Game.stdout(() => { Game.click(s, "noxam", "3s", "play"); s.runUntilHumanActs(); }));
 		Assert.Equal("Sound on.", s.command("sound"));
 		Assert.True(s.volumeOn.gameObject.activeSelf);
 	}
@@ -275,7 +276,7 @@ public class JobTests
 	{
 		Game.reset();
 		string file = Path.GetTempFileName();
-		File.WriteAllText(file, "DEBUG=true\nFIX_CARDS=true\nCARD_LIST_1=" + YOU + "\nCARD_LIST_2=" + BOT1 + "\nCARD_LIST_3=" + BOT2 + "\nCARD_LIST_4=" + BOT3 + "\n");
+		File.WriteAllText(file, "DEBUG=true\nFIX_CARDS=true\nCARD_LIST_1=" + YOU + "\nCARD_LIST_2=" + BOT1 + ",3s\nCARD_LIST_3=" + BOT2 + "\nCARD_LIST_4=" + BOT3 + "\n");
 		SPConstant.URL_CONFIG = "file://" + file;
 		TableScene s = TableScene.build(true);
 		s.runUntilHumanActs();
