@@ -54,11 +54,6 @@ namespace GoogleMobileAds.Api
 		{
 			shown = true;
 		}
-
-		public void Hide()
-		{
-			shown = false;
-		}
 	}
 
 	public class InterstitialAd

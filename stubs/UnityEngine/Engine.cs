@@ -31,7 +31,6 @@ namespace UnityEngine
 		public static void RunFrame(float deltaTime)
 		{
 			frameCount++;
-			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
 			foreach (MonoBehaviour b in live())
 			{
@@ -187,7 +186,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time { get; internal set; }
-		public static float deltaTime { get; internal set; }
 	}
 
 	public class WaitForSeconds

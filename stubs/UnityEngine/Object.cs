@@ -34,11 +34,6 @@ namespace UnityEngine
 			AddComponent<Transform>();
 		}
 
-		public GameObject gameObject
-		{
-			get { return this; }
-		}
-
 		public Transform transform
 		{
 			get { return (Transform)components[0]; }

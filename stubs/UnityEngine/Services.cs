@@ -142,11 +142,6 @@ namespace UnityEngine
 			get { return isDone ? failure : null; }
 		}
 
-		public byte[] bytes
-		{
-			get { return data; }
-		}
-
 		public string text
 		{
 			get { return data == null ? string.Empty : Encoding.UTF8.GetString(data); }
@@ -196,11 +191,6 @@ namespace UnityEngine
 		public static int Range(int min, int max)
 		{
 			return max <= min ? min : random.Next(min, max);
-		}
-
-		public static float Range(float min, float max)
-		{
-			return min + (float)random.NextDouble() * (max - min);
 		}
 
 		public static float value
