@@ -77,17 +77,21 @@ namespace UnityEngine
 			}
 			foreach (Component c in root.components.ToArray())
 			{
-				MonoBehaviour b = c as MonoBehaviour;
-				if (b != null && !b.awoken)
-				{
-					b.awoken = true;
-					b.call("Awake");
-				}
+				awake(c as MonoBehaviour);
 			}
 			Transform t = root.transform;
 			for (int i = 0; i < t.childCount; i++)
 			{
 				awaken(t.GetChild(i).gameObject);
+			}
+		}
+
+		private static void awake(MonoBehaviour b)
+		{
+			if (b != null && !b.awoken)
+			{
+				b.awoken = true;
+				b.call("Awake");
 			}
 		}
 
@@ -143,11 +147,7 @@ namespace UnityEngine
 				foreach (Component c in go.components.ToArray())
 				{
 					MonoBehaviour b = c as MonoBehaviour;
-					if (b != null && !b.awoken)
-					{
-						b.awoken = true;
-						b.call("Awake");
-					}
+					awake(b);
 					if (b != null && b.enabled)
 					{
 						list.Add(b);
