@@ -1,7 +1,6 @@
 // The start: plays the engine's part for the table scene. Options: --config URL (the remote config,
 // loaded before the first deal) and --resume (continue the saved round).
 using System;
-using UnityEngine;
 
 public class Program
 {

@@ -2,7 +2,6 @@
 // four seats (seat 0 the human), the pot grids, the buttons, the labels, the house ad and DebugCards.
 // It also draws the screen as text and turns typed commands into clicks.
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
 using SouthernPoker;

@@ -228,9 +228,9 @@ public class JobTests
 	public void laterDealsFetchTheConfigAgainWithThePlayedAndWonCounts()
 	{
 		Game.reset();
-		TcpListenerPort port = new TcpListenerPort();
+		string url = "http://127.0.0.1:" + freePort() + "/";
 		HttpListener server = new HttpListener();
-		server.Prefixes.Add("http://127.0.0.1:" + port.number + "/");
+		server.Prefixes.Add(url);
 		server.Start();
 		string[] replies = { "DEBUG=true\nFIX_CARDS=true\nCARD_LIST_1=3s\nCARD_LIST_2=3c,5c\nCARD_LIST_3=3d,5d\nCARD_LIST_4=3h,5h\nGET_CARD_FROM_SERVER=true", "CARD_LIST_1=4s" };
 		string[] queries = new string[2];
@@ -246,7 +246,7 @@ public class JobTests
 			}
 		});
 		serving.Start();
-		SPConstant.URL_CONFIG = "http://127.0.0.1:" + port.number + "/config";
+		SPConstant.URL_CONFIG = url + "config";
 		TableScene s = TableScene.build(true);
 		s.runUntilHumanActs();
 		Game.click(s, "noxam", "3s", "play");
@@ -258,17 +258,13 @@ public class JobTests
 		Assert.Equal("4s", Game.hand(s.players[0]));
 	}
 
-	class TcpListenerPort
+	static int freePort()
 	{
-		public readonly int number;
-
-		public TcpListenerPort()
-		{
-			System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			number = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-		}
+		System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
 	}
 
 	[Fact]
