@@ -1,6 +1,8 @@
 // The start: plays the engine's part for the table scene. Options: --config URL (the remote config,
 // loaded before the first deal) and --resume (continue the saved round).
 using System;
+using System.Threading;
+using UnityEngine;
 
 public class Program
 {
@@ -21,6 +23,16 @@ public class Program
 		if (config != null)
 		{
 			SPConstant.URL_CONFIG = config;
+			// The menu's part: it reads the config before it opens the table; a failed read changes nothing.
+			WWW www = new WWW(config);
+			while (!www.isDone)
+			{
+				Thread.Sleep(10);
+			}
+			if (www.error == null)
+			{
+				MainMenu.paserData(www.text);
+			}
 		}
 		TableScene scene = TableScene.build(config != null);
 		while (true)

@@ -177,7 +177,7 @@ public class TableScene
 		s.AppendLine();
 		if (customAds.gameObject.activeInHierarchy)
 		{
-			s.AppendLine("House ad" + (logo.mainTexture != null ? " with its logo" : string.Empty) + ": type ad to open it");
+			s.AppendLine("House ad" + (logo.mainTexture != null ? " with its logo" : string.Empty) + ": type house to open it");
 		}
 		return s.ToString();
 	}
@@ -209,7 +209,7 @@ public class TableScene
 			case "xam": return click(xam);
 			case "confirm": return click(confirm);
 			case "noxam": return click(noXam);
-			case "ad": return customAds.gameObject.activeInHierarchy ? click(ad) : "No house ad is shown.";
+			case "house": return customAds.gameObject.activeInHierarchy ? click(ad) : "No house ad is shown.";
 			case "sound": table.toggleVolume(); return "Sound " + (NGUITools.soundVolume == 0 ? "off." : "on.");
 			case "finish": table.Finish(); return null;
 			case "back": table.BackToMenu(); return null;
@@ -222,7 +222,7 @@ public class TableScene
 				return null;
 			}
 		}
-		return "Type a card of your hand (such as 4c), play, pass, xam, confirm, noxam, sound, finish, ad or back.";
+		return "Type a card of your hand (such as 4c), play, pass, xam, confirm, noxam, sound, finish, house or back.";
 	}
 
 	private static string click(UIButton b)

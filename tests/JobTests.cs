@@ -65,14 +65,15 @@ public class JobTests
 	[Fact]
 	public void aPickSelectsCompletesTheTablesShapeAndEnablesOnlyValidPlays()
 	{
-		TableScene s = Game.deal("3s,5s,6s,7s,8s,Ks,Kh,As,2s,2h", BOT1, BOT2, BOT3);
-		Game.click(s, "noxam", "3s");
+		TableScene s = Game.deal("3s,5s,6s,7s,8s,Ks,Kh,Ad,2s,2h", BOT1, BOT2, "3h,5h,7h,9h,Jh,Kc,Kd,Ac,As,2d");
+		Game.click(s, "noxam", "Ad");
+		Assert.True(s.players[0].getCardList().Single(c => c.toCacheString() == "Ad").isSelected());
 		Assert.True(s.play.isEnabled);
 		Game.click(s, "5s");
 		Assert.False(s.play.isEnabled);
 		Game.click(s, "5s");
 		Assert.True(s.play.isEnabled);
-		Game.click(s, "3s");
+		Game.click(s, "Ad");
 		Assert.False(s.play.isEnabled);
 
 		s.table.evalueResult = new EvalueResult("1,4c-4d");
@@ -308,15 +309,28 @@ public class JobTests
 	{
 		string logo = Path.GetTempFileName();
 		File.WriteAllBytes(logo, new byte[] { 1, 2, 3 });
-		TableScene s = Game.start("CUSTOM_ADS=true", "APP_ADS_LIST=com.a.one  com.a.two", "IMG_POKER=file://" + logo);
-		Assert.Equal(new byte[] { 1, 2, 3 }, ((Texture2D)s.logo.mainTexture).GetRawTextureData());
+		string config = Path.GetTempFileName();
+		File.WriteAllText(config, "CUSTOM_ADS=true\nAPP_ADS_LIST=com.a.one  com.a.two\nIMG_POKER=file://" + logo + "\n");
+		Game.reset();
 		VelroRoAPI.installedApps.Add("com.a.one");
-		Assert.Contains("details?id=com.a.two&referrer=cp=tlmn", Game.stdout(() => Game.click(s, "ad")));
+		string shown = runStart("house\n", "--config", "file://" + config);
+		Assert.Contains("House ad with its logo: type house to open it", shown);
+		Assert.Contains("details?id=com.a.two&referrer=cp=tlmn", shown);
 
+		Game.reset();
+		VelroRoAPI.installedApps.Add("com.a.one");
 		VelroRoAPI.installedApps.Add("com.a.two");
-		Game.click(s, "ad");
-		Assert.False(s.customAds.gameObject.activeSelf);
+		shown = runStart("house\n", "--config", "file://" + config);
+		// Only the screen before the click shows the house ad.
+		Assert.Single(shown.Split("House ad").Skip(1));
 		Assert.True(MainMenu.getBannerView().shown);
+	}
+
+	/// <summary>Runs the start with these arguments and typed lines; returns what it prints.</summary>
+	static string runStart(string input, params string[] args)
+	{
+		Console.SetIn(new StringReader(input));
+		return Game.stdout(() => Program.Main(args));
 	}
 
 	[Fact]
