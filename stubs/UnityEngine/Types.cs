@@ -110,11 +110,6 @@ namespace UnityEngine
 		{
 			this.data = data;
 		}
-
-		public byte[] GetRawTextureData()
-		{
-			return data;
-		}
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
