@@ -16,11 +16,11 @@ public class BestCards {
 		cardListAll = new List<List<SimpleCard>>();
 		random = new System.Random();
 		
-		cardListAll.Add(SimpleCard.parser("3s,3h,4c,4d,4h,4c,6s,6c"));
-		cardListAll.Add(SimpleCard.parser("5c, 5h,5c,5d,6h,6s,7d,7s"));
+		cardListAll.Add(SimpleCard.parser("3s,3h,4c,4d,4h,4s,6s,6c"));
+		cardListAll.Add(SimpleCard.parser("5c, 5h,5s,5d,6h,6s,7d,7s"));
 		cardListAll.Add(SimpleCard.parser("5c,5s,6c,6s,7h,7s,8h,8s"));
 		cardListAll.Add(SimpleCard.parser("8c, 8s,6c,6s,7h,7s,9c,9d"));
-		cardListAll.Add(SimpleCard.parser("8c, 8s,9c,9s,7h,7s.Td,Th"));
+		cardListAll.Add(SimpleCard.parser("8c, 8s,9c,9s,7h,7s,Td,Th"));
 		cardListAll.Add(SimpleCard.parser("8c, 8s,9c,9s,Th,Ts,Jd,Jc"));
 		cardListAll.Add(SimpleCard.parser("Jc, Js,9c,9s,Th,Ts,Qd,Qs"));
 		cardListAll.Add(SimpleCard.parser("Jc, Js,Qc,Qd,Th,Ts,Ks,Kc"));

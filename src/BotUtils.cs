@@ -413,6 +413,8 @@ public class BotUtils
 				if (tempCard.getRank () != 12 && tempCard.getRank () == rank + 1) {
 					cardGroupResult.Add (tempCard);
 					rank = tempCard.getRank ();
+				} else if (tempCard.getRank () == rank) {
+					continue;
 				} else {
 					cardGroupResult.Clear ();
 					break;

@@ -139,7 +139,7 @@ public class CacheUtils {
             	PlayerPrefs.SetString(PLAYER_FOCUS_NAME, hasFocusPlayer.getNickName());
             }
             
-            PlayerPrefs.SetInt(POSITION, actorPositon);
+            PlayerPrefs.SetInt(POSITION, actorPosition);
             PlayerPrefs.SetString(ACTOR_NAME, actor.getNickName());
 
             // Drops the trailing '@'. If no active player is in hasTurnPlayers, the string is

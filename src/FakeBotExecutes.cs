@@ -113,6 +113,9 @@ public class FakeBotExecutes
 		Card card = sortedCards [0];
 		int rank = card.getRank ();
 		kind.Add (card);
+		if (kind.Count == totalOfKind) {
+			return kind;
+		}
 		for (int index = 1; index < size; index++) {
 			card = sortedCards [index];
 			if (card.getRank () == rank && card.getRank() != 12) {

@@ -273,7 +273,7 @@ public class HandEvaluator {
                     card2 = sortedCardsA[j];
                     if (card2.getRankA2() == currentRank + 1)
                     {
-                        temp.Add(sortedCards[j]);
+                        temp.Add(card2);
                         straightLength++;
                         currentRank = card2.getRankA2();
                     }

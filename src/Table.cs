@@ -140,12 +140,18 @@ public class Table : BaseTable
     } 
 
     bool notifyUpdatePos = false;
+    bool notifyShowCustomAds = false;
 
  
     void Update()
     {    
-        // Ad callbacks only set this flag. The banner transforms are moved here, in Unity's frame
-        // loop.
+        // Ad callbacks only set these flags. The house ad is shown and the banner transforms are
+        // moved here, in Unity's frame loop.
+        if (notifyShowCustomAds)
+        {
+            notifyShowCustomAds = false;
+            ShowCustomAds();
+        }
         if (notifyUpdatePos)
         {
             notifyUpdatePos = false;
@@ -202,8 +208,8 @@ public class Table : BaseTable
         print(
                 "HandleFailedToReceiveAd event received with message: "+s);
 
-        // If the network banner fails, the house ads are shown instead.
-        ShowCustomAds();
+        // If the network banner fails, the house ads are shown instead, from the frame loop.
+        notifyShowCustomAds = true;
        
     }
 
@@ -943,9 +949,9 @@ public class Table : BaseTable
 
         if (!MainMenu.isDealCardNormal())
         {
-            // Round-robin deal. The number of rounds comes from the first player's hand. Players
-            // with fewer cards are skipped in the later rounds.
-            for (int i = 0; i < hasTurnPlayers[0].getCardList().Count; i++)
+            // Round-robin deal. The number of rounds comes from the largest hand. Players with
+            // fewer cards are skipped in the later rounds.
+            for (int i = 0; i < hasTurnPlayers.Max(p => p.getCardList().Count); i++)
             {
                 foreach (Player p in hasTurnPlayers)
                 {

@@ -135,6 +135,12 @@ public class JobTests
 		Assert.True(s.play.gameObject.activeSelf);
 		Assert.False(s.pass.gameObject.activeSelf);
 		Assert.All(s.players, p => Assert.False(p.IsPassTurn));
+
+		// A pair inside the bot's run does not hide the straight that beats the table.
+		s = Game.deal("3s,4s,5s,Ks,Kh", "4h,5d,5h,6h,9h", "3c,7c", "3d,8d");
+		Game.click(s, "noxam", "3s", "4s", "5s", "play");
+		s.runUntilHumanActs();
+		Assert.Equal("4h,5d,6h", Game.grid(s.potTemp));
 	}
 
 	[Fact]
@@ -154,7 +160,8 @@ public class JobTests
 	[Fact]
 	public void resumeRestoresScoresHandsTurnAndTheLastPlay()
 	{
-		TableScene s = Game.deal(YOU, BOT1, BOT2, BOT3);
+		// The bots hold more cards than the human, and the resumed deal is round-robin.
+		TableScene s = Game.deal("3s,4s,6s", BOT1, BOT2, BOT3, "DEAL_CARD_NORMAL=false");
 		s.players[2].score = 5;
 		Game.click(s, "noxam", "3s", "play");
 		s.runUntilHumanActs();
@@ -168,6 +175,7 @@ public class JobTests
 		s = TableScene.build(false);
 		s.runUntilHumanActs();
 		Assert.Equal(hands, s.players.Select(Game.hand));
+		Assert.All(s.players, p => Assert.Equal(p.getCardList().Count, p.cardGrid.GetChildList().Count));
 		Assert.Equal("7h", Game.grid(s.potTemp));
 		Assert.Equal(5, s.players[2].score);
 		Assert.True(s.pass.gameObject.activeSelf);
@@ -286,6 +294,11 @@ public class JobTests
 		TableScene s = Game.start();
 		Assert.True(s.customAds.gameObject.activeSelf);
 		Assert.Equal(SPConstant.AppBannerTopPos, s.appTopBanner.localPosition);
+		// A failure reported once the table is gone touches none of its objects.
+		s.customAds.gameObject.SetActive(false);
+		Engine.Clear();
+		MainMenu.getBannerView().LoadAd(MainMenu.getAdRequest());
+		Assert.False(s.customAds.gameObject.activeSelf);
 
 		AdRequest.fill = true;
 		try
@@ -340,6 +353,13 @@ public class JobTests
 		Game.click(s, "noxam", "2s", "play");
 		s.runUntilHumanActs();
 		Assert.Equal(new[] { -2, 11, -5, -4 }, s.players.Select(p => p.score));
+
+		// Each preset is dealt whole: its cards pair up, but for a two.
+		for (int i = 0; i < 300; i++)
+		{
+			s.table.deck.reset();
+			Assert.All(BestCards.deal(s.table.deck, "Bot1").GroupBy(c => c.getRank()), g => Assert.True(g.Count() > 1 || g.Key == BaseCard.DEUCE));
+		}
 	}
 
 	[Fact]

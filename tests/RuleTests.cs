@@ -93,6 +93,11 @@ public class RuleTests
 		Assert.True(p[1].IsPassTurn);
 		Assert.Equal("Bot2", CacheUtils.getActorName());
 		Assert.Equal("0,4s", CacheUtils.getEvalueResult().toCacheString());
+
+		// With no actor, the first seat with a turn is stored, by name and by seat.
+		CacheUtils.save(p, s.table.hasTurnPlayers, null, null, 2, p[0]);
+		Assert.Equal("You", CacheUtils.getActorName());
+		Assert.Equal(0, CacheUtils.getActorPosition());
 	}
 
 	[Fact]
