@@ -159,11 +159,11 @@ public class BotExecutes : BotUtils {
 		
 		List<List<Card>> straights = randomStraight (sortedCards);
 		if (straights.Count > 0) {
-			// With more than 5 cards left, only a straight whose first card's rank is below 4
+			// With more than 5 cards left, only a straight whose first card is below a seven
 			// leads. With 5 or fewer, the first straight found leads.
 			if (sortedCards.Count > 5) {
 				foreach (List<Card> ftrights in straights) {
-					if (ftrights.Count > 0 && ftrights[0].getRank() < 4) {
+					if (ftrights.Count > 0 && ftrights[0].getRank() < BaseCard.SEVEN) {
 						return ftrights;
 					}
 				}
@@ -211,7 +211,7 @@ public class BotExecutes : BotUtils {
 		
 		
 		// cardSize is the hand size before quads were removed. A pair still leads with at most 3
-		// cards, rank 9 or less, or rank below the highest remaining card.
+		// cards, at a queen or lower, or below the highest remaining card.
 		if (pairCards.Count > 0 && cardSize < 6) {
 			if (cardSize <= 3) {
 				return pairCards;
@@ -223,7 +223,7 @@ public class BotExecutes : BotUtils {
 			if (count >= subCard.Count-1) {
 				isOk = true;
 			}
-			if (pairCards[0].getRank() <= 9) {
+			if (pairCards[0].getRank() <= BaseCard.QUEEN) {
 				isOk = true;
 			}
 			if (pairCards[0].getRank() < subCard[subCard.Count - 1].getRank()) {
@@ -298,7 +298,7 @@ public class BotExecutes : BotUtils {
 		}
 		
 		// This removal edits sortedCards, which is the caller's list when called from getCards.
-		if (orgReturn.Count > 0 && orgReturn [0].getRank () > 9) {
+		if (orgReturn.Count > 0 && orgReturn [0].getRank () > BaseCard.QUEEN) {
 			foreach (Card card in orgReturn) {
 				sortedCards.Remove(card);
 			}
@@ -333,9 +333,9 @@ public class BotExecutes : BotUtils {
 		} 
 		
 	
-		// At aggression 150 or more, or when the card to beat has rank 11, the full hand is
+		// At aggression 150 or more, or when the card to beat is an ace, the full hand is
 		// searched without holding groups back.
-		if (aggression >= 150 || simpleCards[0].getRank() == 11) {
+		if (aggression >= 150 || simpleCards[0].getRank() == BaseCard.ACE) {
 			if (simpleCards.Length == 1) {
 				return getHighCard (sortedCards, simpleCards [0].getRank (), simpleCards [0].getSuit (), aggression);
 			}

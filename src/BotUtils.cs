@@ -10,21 +10,21 @@ public class BotUtils
 	/// <summary>
 	/// Depth-first search. Returns true when tempList can be used up by groups from
 	/// findAllStrongGroup, ending in a non-empty remainder that HandEvaluator accepts and that is
-	/// not all rank 12. On success resultList holds the chosen groups in order; on failure it is
+	/// not all twos. On success resultList holds the chosen groups in order; on failure it is
 	/// left unchanged. tempList is reordered, because findAllStrongGroup sorts it in place.
 	/// </summary>
 	public static bool isCanXam(List<Card> tempList, List<List<Card>> resultList ) {
 		EvalueResult evalue = HandEvaluator.getEvalueCard (tempList);
 		if (evalue != null) {
-			bool isAllA2 = true;
+			bool isAllDeuce = true;
 			foreach (Card c in tempList) {
-				if (c.getRank () != 12) {
-					isAllA2 = false;
+				if (c.getRank () != BaseCard.DEUCE) {
+					isAllDeuce = false;
 				}
 			}
-			// An accepted remainder made only of rank 12 cards does not end the search. An empty
+			// An accepted remainder made only of twos does not end the search. An empty
 			// tempList finds no groups, so it always returns false.
-			if(!isAllA2){
+			if(!isAllDeuce){
 				resultList.Add (tempList);
 				return true;
 			}
@@ -65,15 +65,15 @@ public class BotUtils
 	public static List<List<Card>> findAllStrongGroup(List<Card> tempList ){
 		tempList.Sort (new CardCompare ());
 		// Arguments are the minimum rank of the first card and the minimum run length.
-		List<List<Card>> allStrit34 = findAllStraight (tempList, 0, 6);
-		List<List<Card>> allStrit23 = findAllStraight (tempList, 4, 5);
-		List<List<Card>> allStrit456 = findAllStraight (tempList, 8, 4);
-		List<List<Card>> allStrit567 = findAllStraight (tempList, 9, 3);
-		List<List<Card>> allSameKind4 = findAllSameKind (tempList, 0, 4);
-		List<List<Card>> allSameKind3 = findAllSameKind (tempList, 4, 3);
-		// Pairs and single cards are only taken at rank 12.
-		List<List<Card>> allSameKind2 = findAllSameKind (tempList, 12, 2);
-		List<List<Card>> allSameKind1 = findAllSameKind (tempList, 12, 1);
+		List<List<Card>> allStrit34 = findAllStraight (tempList, BaseCard.THREE, 6);
+		List<List<Card>> allStrit23 = findAllStraight (tempList, BaseCard.SEVEN, 5);
+		List<List<Card>> allStrit456 = findAllStraight (tempList, BaseCard.JACK, 4);
+		List<List<Card>> allStrit567 = findAllStraight (tempList, BaseCard.QUEEN, 3);
+		List<List<Card>> allSameKind4 = findAllSameKind (tempList, BaseCard.THREE, 4);
+		List<List<Card>> allSameKind3 = findAllSameKind (tempList, BaseCard.SEVEN, 3);
+		// Pairs and single cards are only taken among the twos.
+		List<List<Card>> allSameKind2 = findAllSameKind (tempList, BaseCard.DEUCE, 2);
+		List<List<Card>> allSameKind1 = findAllSameKind (tempList, BaseCard.DEUCE, 1);
 		// findAllStraightA2 depends on this order, because it stops at the first card whose A2
 		// rank is above 1.
 		tempList.Sort (new CardCompareA2());
@@ -91,7 +91,7 @@ public class BotUtils
 	}
 	/// <summary>
 	/// Finds each run of at least max(3, minCount) cards that starts at a card of rank &gt;=
-	/// minRank, and also each shorter prefix down to minCount. Input must be ascending. Rank 12 is
+	/// minRank, and also each shorter prefix down to minCount. Input must be ascending. A two is
 	/// never appended after the first card. Example: ranks 3,4,5,6 with minCount 3 give 3-4-5-6,
 	/// 3-4-5 and 4-5-6.
 	/// </summary>
@@ -113,7 +113,7 @@ public class BotUtils
 			cardGroupResult.Add (sortedCards [i]);
 			for (int j = i + 1; j < cardCount; j++) {
 				tempCard = sortedCards [j];
-				if (tempCard.getRank () != 12 && tempCard.getRank () == rank + 1) {
+				if (tempCard.getRank () != BaseCard.DEUCE && tempCard.getRank () == rank + 1) {
 					cardGroupResult.Add (tempCard);
 					rank = tempCard.getRank ();
 				} else if (tempCard.getRank () > rank + 1) {
@@ -135,7 +135,7 @@ public class BotUtils
 	}
 	/// <summary>
 	/// Same scan as findAllStraight but using getRankA2. Only cards whose A2 rank is 0 or 1 can
-	/// start a run, and there is no rank 12 exclusion.
+	/// start a run, and twos are not excluded.
 	/// </summary>
 	public static List<List<Card>> findAllStraightA2 (List<Card> sortedCards, int minCount)
 	{
@@ -241,7 +241,7 @@ public class BotUtils
 	}
 	/// <summary>
 	/// Returns the straitCount-1 cards that follow baseCard's rank upward, excluding baseCard and
-	/// never adding rank 12. Returns null for a shorter run or fewer than 3 cards.
+	/// never adding a two. Returns null for a shorter run or fewer than 3 cards.
 	/// </summary>
 	public static List<Card> findStraightFromCard(List<Card> sortedCards, Card baseCard, int straitCount){
 		int cardCount = sortedCards.Count;
@@ -254,7 +254,7 @@ public class BotUtils
 		List<Card> cardGroupResult = new List<Card> ();
 		for (int i = 0; i < cardCount; i++) {
 			tempCard = sortedCards [i];
-			if (tempCard != baseCard && tempCard.getRank () != 12 && tempCard.getRank () == rank + 1) {
+			if (tempCard != baseCard && tempCard.getRank () != BaseCard.DEUCE && tempCard.getRank () == rank + 1) {
 				cardGroupResult.Add (tempCard);
 				rank = tempCard.getRank ();
 			} else if (tempCard.getRank () > rank + 1) {
@@ -410,7 +410,7 @@ public class BotUtils
 				if (cardGroupResult.Count > cardCount) {
 					break;
 				}
-				if (tempCard.getRank () != 12 && tempCard.getRank () == rank + 1) {
+				if (tempCard.getRank () != BaseCard.DEUCE && tempCard.getRank () == rank + 1) {
 					cardGroupResult.Add (tempCard);
 					rank = tempCard.getRank ();
 				} else if (tempCard.getRank () == rank) {
@@ -447,7 +447,7 @@ public class BotUtils
 			rank = sortedCards [i].getRank ();
 			for (int j = i + 1; j < cardCount; j++) {
 				tempCard = sortedCards [j];
-				if (tempCard.getRank () != 12&& tempCard.getRank () == rank + 1) {
+				if (tempCard.getRank () != BaseCard.DEUCE&& tempCard.getRank () == rank + 1) {
 					cardGroupResult.Add (tempCard);
 					rank = tempCard.getRank ();
 				} else if(tempCard.getRank () > rank + 1) {
@@ -498,9 +498,9 @@ public class BotUtils
 		for (int index = 1; index < size; index++) {	
 			card = sortedCards [index];
 
-			// With more than 5 cards, aggression below 150 and no isHasBaoXam, rank 12 cards are
+			// With more than 5 cards, aggression below 150 and no isHasBaoXam, twos are
 			// skipped and the current set is reset.
-			if(size > 5 && card.getRank () == 12 && aggression < 150 && !isHasBaoXam){
+			if(size > 5 && card.getRank () == BaseCard.DEUCE && aggression < 150 && !isHasBaoXam){
 				kind.Clear();
 				rank = card.getRank();
 				continue;
@@ -528,11 +528,11 @@ public class BotUtils
 		return getRsultFromAll (many, aggression);
 	}
 	/// <summary>
-	/// Returns the first card with rank 0 and suit 0, or null.
+	/// Returns the first card that is the three of spades, or null.
 	/// </summary>
 	public static Card getThreeSpade(List<Card> list){
 		foreach (Card card in list) {
-			if(card.getRank() == 0 && card.getSuit() == 0){
+			if(card.getRank() == BaseCard.THREE && card.getSuit() == BaseCard.SPADES){
 				return card;
 			}
 		}

@@ -100,7 +100,7 @@ public class FakeBotExecutes
 	}
 
 	/// <summary>
-	/// Returns the first totalOfKind equal cards, never rank 12. Returns an empty list when the
+	/// Returns the first totalOfKind equal cards, never a two. Returns an empty list when the
 	/// input is too short and null when no set exists.
 	/// </summary>
 	protected static List<Card> getOnOfKind (List<Card> sortedCards, int totalOfKind)
@@ -118,7 +118,7 @@ public class FakeBotExecutes
 		}
 		for (int index = 1; index < size; index++) {
 			card = sortedCards [index];
-			if (card.getRank () == rank && card.getRank() != 12) {
+			if (card.getRank () == rank && card.getRank() != BaseCard.DEUCE) {
 				kind.Add (card);
 				if (kind.Count == totalOfKind) {
 					return kind;
@@ -133,8 +133,8 @@ public class FakeBotExecutes
 	}
 
 	/// <summary>
-	/// Returns the first run of totalOfKind cards, skipping equal ranks and never appending rank
-	/// 12. Returns null when no run exists or there are fewer than 3 cards.
+	/// Returns the first run of totalOfKind cards, skipping equal ranks and never appending a
+	/// two. Returns null when no run exists or there are fewer than 3 cards.
 	/// </summary>
 	protected static List<Card> findStraight (List<Card> sortedCards, int totalOfKind)
 	{
@@ -150,7 +150,7 @@ public class FakeBotExecutes
 			rank = sortedCards [i].getRank ();
 			for (int j = i + 1; j < size; j++) {
 				tempCard = sortedCards [j];
-				if (tempCard.getRank () != 12 && tempCard.getRank () == rank + 1) {
+				if (tempCard.getRank () != BaseCard.DEUCE && tempCard.getRank () == rank + 1) {
 					kind.Add (tempCard);
 					rank = tempCard.getRank ();
 				} 

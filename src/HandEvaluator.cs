@@ -20,21 +20,21 @@ public class HandEvaluator {
             removes.Remove(c1);
         }
 
-        // A play is refused when every card left in hand would be rank 12. Emptying the hand
+        // A play is refused when every card left in hand would be a two. Emptying the hand
         // entirely is allowed.
-        bool allAce = true;
+        bool allDeuce = true;
         if (removes.Count == 0) {
-            allAce = false;
+            allDeuce = false;
         }
 
         foreach (Card c2 in removes) {
-            if (c2.getRank() != 12) {
-                allAce = false;
+            if (c2.getRank() != BaseCard.DEUCE) {
+                allDeuce = false;
                 break;
             }
         }
 
-        if (allAce) {
+        if (allDeuce) {
             return false;
         }
 
@@ -62,8 +62,8 @@ public class HandEvaluator {
             return true;
         }
 
-        // A single rank-12 card can also be beaten by four of a kind.
-        if (old_HandValueType == HandValueType.HIGH_CARD && oldTopCard.getRank() == 12
+        // A single two can also be beaten by four of a kind.
+        if (old_HandValueType == HandValueType.HIGH_CARD && oldTopCard.getRank() == BaseCard.DEUCE
             && newHandValueType == HandValueType.FOUR_OF_A_KIND)
         {
             return true;
@@ -74,7 +74,7 @@ public class HandEvaluator {
 
     /// <summary>
     /// e is the previous play and e2 the new one. Applies checkValid's four-of-a-kind over single
-    /// rank-12 rule to record the kill and the failed play.
+    /// two rule to record the kill and the failed play.
     /// </summary>
     public static void playerKillOrFault(EvalueResult e, EvalueResult e2, Player actor, Player oldPlayer) {
         if (e == null || e2 == null) {
@@ -88,7 +88,7 @@ public class HandEvaluator {
         int oldLength = e.getSimpleCards().Length;
         SimpleCard oldTopCard = e.getSimpleCards()[oldLength - 1];
 
-        if (old_HandValueType == HandValueType.HIGH_CARD && oldTopCard.getRank() == 12
+        if (old_HandValueType == HandValueType.HIGH_CARD && oldTopCard.getRank() == BaseCard.DEUCE
             && newHandValueType == HandValueType.FOUR_OF_A_KIND)
         {
             actor.KillDeuce();
@@ -185,7 +185,7 @@ public class HandEvaluator {
 
     /// <summary>
     /// Returns the first run of at least 3 consecutive ranks, searching greedily from each start.
-    /// Rank 12 never extends a run. Duplicate ranks are skipped, so ranks 0,1,1,2 give a run of 3
+    /// A two never extends a run. Duplicate ranks are skipped, so ranks 0,1,1,2 give a run of 3
     /// against 4 cards, and the caller rejects it.
     /// </summary>
     private static List<Card> findStraight(List<Card> sortedCards) {
@@ -203,7 +203,7 @@ public class HandEvaluator {
             currentRank = sortedCards[i].getRank();
             for (int j = i + 1; j < length; j++) {
                 card2 = sortedCards[j];
-                if (card2.getRank() != 12 && card2.getRank() == currentRank + 1) {
+                if (card2.getRank() != BaseCard.DEUCE && card2.getRank() == currentRank + 1) {
                     temp.Add(card2);
                     currentRank = card2.getRank();
                 }

@@ -513,8 +513,8 @@ public class Table : BaseTable
 
     /// <summary>
     /// Normal scoring. Each loser pays their remaining card count, or a flat 15 with 10 or more
-    /// cards left. Each card of rank 12 adds 5. For example, 4 cards including one of rank 12 pay
-    /// 4+5=9. Ten cards including two of rank 12 pay 15+10=25. The winner collects the sum.
+    /// cards left. Each two adds 5. For example, 4 cards including one two pay
+    /// 4+5=9. Ten cards including two twos pay 15+10=25. The winner collects the sum.
     /// </summary>
     IEnumerator gameOver(Player winner, Player phatBao1Player)
     {
@@ -546,7 +546,7 @@ public class Table : BaseTable
                 }
 
 
-                int deuceCount = BotUtils.hasCardRankCount(cardList, 12);
+                int deuceCount = BotUtils.hasCardRankCount(cardList, BaseCard.DEUCE);
                 if (deuceCount > 0)
                 {
                     looseScore += deuceCount * 5;
