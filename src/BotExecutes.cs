@@ -162,9 +162,9 @@ public class BotExecutes : BotUtils {
 			// With more than 5 cards left, only a straight whose first card is below a seven
 			// leads. With 5 or fewer, the first straight found leads.
 			if (sortedCards.Count > 5) {
-				foreach (List<Card> ftrights in straights) {
-					if (ftrights.Count > 0 && ftrights[0].getRank() < BaseCard.SEVEN) {
-						return ftrights;
+				foreach (List<Card> straight in straights) {
+					if (straight.Count > 0 && straight[0].getRank() < BaseCard.SEVEN) {
+						return straight;
 					}
 				}
 				

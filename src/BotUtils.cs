@@ -65,10 +65,10 @@ public class BotUtils
 	public static List<List<Card>> findAllStrongGroup(List<Card> tempList ){
 		tempList.Sort (new CardCompare ());
 		// Arguments are the minimum rank of the first card and the minimum run length.
-		List<List<Card>> allStrit34 = findAllStraight (tempList, BaseCard.THREE, 6);
-		List<List<Card>> allStrit23 = findAllStraight (tempList, BaseCard.SEVEN, 5);
-		List<List<Card>> allStrit456 = findAllStraight (tempList, BaseCard.JACK, 4);
-		List<List<Card>> allStrit567 = findAllStraight (tempList, BaseCard.QUEEN, 3);
+		List<List<Card>> allStraight6 = findAllStraight (tempList, BaseCard.THREE, 6);
+		List<List<Card>> allStraight5 = findAllStraight (tempList, BaseCard.SEVEN, 5);
+		List<List<Card>> allStraight4 = findAllStraight (tempList, BaseCard.JACK, 4);
+		List<List<Card>> allStraight3 = findAllStraight (tempList, BaseCard.QUEEN, 3);
 		List<List<Card>> allSameKind4 = findAllSameKind (tempList, BaseCard.THREE, 4);
 		List<List<Card>> allSameKind3 = findAllSameKind (tempList, BaseCard.SEVEN, 3);
 		// Pairs and single cards are only taken among the twos.
@@ -77,16 +77,16 @@ public class BotUtils
 		// findAllStraightA2 depends on this order, because it stops at the first card whose A2
 		// rank is above 1.
 		tempList.Sort (new CardCompareA2());
-		List<List<Card>> allStrit5A1 = findAllStraightA2 (tempList, 7);
+		List<List<Card>> allStraightA2 = findAllStraightA2 (tempList, 7);
 		List<List<Card>> resultList = new List<List<Card>> ();
-		resultList = mergeList(allStrit34, allStrit23);
-		resultList = mergeList(resultList, allStrit456);
-		resultList = mergeList(resultList, allStrit567);
+		resultList = mergeList(allStraight6, allStraight5);
+		resultList = mergeList(resultList, allStraight4);
+		resultList = mergeList(resultList, allStraight3);
 		resultList = mergeList(resultList, allSameKind4);
 		resultList = mergeList(resultList, allSameKind3);
 		resultList = mergeList(resultList, allSameKind2);
 		resultList = mergeList(resultList, allSameKind1);
-		resultList = mergeList(resultList, allStrit5A1);
+		resultList = mergeList(resultList, allStraightA2);
 		return resultList;
 	}
 	/// <summary>

@@ -195,7 +195,7 @@ public class CacheUtils {
 	/// Returns an empty list when nothing is cached. Any parse error is logged, and the players
 	/// restored so far are returned. Nicknames must not contain ',' or '@'.
 	/// </summary>
-	public static List<Player> getPlayer(Player[] activePlayer, Deck desk) {
+	public static List<Player> getPlayer(Player[] activePlayer, Deck deck) {
 		List<Player> list = new List<Player>();
 		try {
 			string data = PlayerPrefs.GetString(PLAYER);
@@ -205,7 +205,7 @@ public class CacheUtils {
 			Debug.Log("Cache: " + data);
 			string[] players = data.Split('@');
             // Reset before dealing so each cached card is drawn from a full deck.
-            desk.reset();
+            deck.reset();
             
 			foreach (string p in players) {
 				string[] pData = p.Trim().Split(',');
@@ -223,7 +223,7 @@ public class CacheUtils {
                 foreach (string cStr in cardStrs) {
                     // Each card string needs its rank symbol and then its suit symbol as the first
                     // two characters.
-                    player.AddCard(desk.deal(BaseCard.GetRankBySymbol(cStr[0]+""), BaseCard.GetSuitBySymbol(cStr[1]+"")));
+                    player.AddCard(deck.deal(BaseCard.GetRankBySymbol(cStr[0]+""), BaseCard.GetSuitBySymbol(cStr[1]+"")));
                 }
                 player.lockCards(true);
 				
