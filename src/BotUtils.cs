@@ -612,8 +612,7 @@ public class BotUtils
 				return kind;
 			}
 		}
-		int count = kind.Count;
-		if (count < 1) {
+		if (kind.Count < 1) {
 			return new List<Card>();
 		} else {
 			return kind;
@@ -634,8 +633,7 @@ public class BotUtils
 				return kind;
 			}
 		}
-		int count = kind.Count;
-		if (count < 1) {
+		if (kind.Count < 1) {
 			return new List<Card>();
 		} else {
 			return kind;

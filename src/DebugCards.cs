@@ -23,8 +23,7 @@ public class DebugCards : MonoBehaviour {
 			Debug.Log(www.error);
 			SPConstant.DEBUG = false;
 		}else{
-			string content = www.text;
-			MainMenu.paserData(content);
+			MainMenu.paserData(www.text);
 		}
 		// The game starts whether or not the config loaded.
 		StartCoroutine(table.GameStart(true));

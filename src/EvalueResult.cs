@@ -50,8 +50,7 @@ public class EvalueResult {
         foreach (SimpleCard s in simpleCards) {
             cards += s.toCacheString() + "-";
         }
-        string r = data + cards.Substring(0, cards.Length - 1);
-        return r;
+        return data + cards.Substring(0, cards.Length - 1);
     }
 
     public int getHandValueType() {

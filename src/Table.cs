@@ -919,8 +919,7 @@ public class Table : BaseTable
             }
             else
             {
-                string content = www.text;
-                MainMenu.paserData(content);
+                MainMenu.paserData(www.text);
             }
         }
         CacheUtils.plusTotalPlayed();
@@ -1142,16 +1141,16 @@ public class Table : BaseTable
         {
             // The play button is re-checked after every selection change against the current lead
             // and the human's hand.
-            playButton.isEnabled = HandEvaluator.checkValid(cardToPlayList, evalueResult, getMyCardList()) ? true : false;
+            playButton.isEnabled = HandEvaluator.checkValid(cardToPlayList, evalueResult, getMyCardList());
         }
     }
 
     public void removeCardToPlay(Card card)
     {
-        bool removeState = cardToPlayList.Remove(card);
+        cardToPlayList.Remove(card);
         if (playButton != null)
         {
-            playButton.isEnabled = HandEvaluator.checkValid(cardToPlayList, evalueResult, getMyCardList()) ? true : false;
+            playButton.isEnabled = HandEvaluator.checkValid(cardToPlayList, evalueResult, getMyCardList());
         }
     }
 
@@ -1227,8 +1226,7 @@ public class Table : BaseTable
     public void toggleVolume()
     {
         // Volume only toggles between 0 and 1. Any nonzero level counts as on.
-        float volume = NGUITools.soundVolume;
-        if (volume == 0)
+        if (NGUITools.soundVolume == 0)
         {
             NGUITools.soundVolume = 1;
         }
@@ -1244,8 +1242,7 @@ public class Table : BaseTable
     {
 
 
-        float volume = NGUITools.soundVolume;
-        if (volume == 0)
+        if (NGUITools.soundVolume == 0)
         {
             volumeOff.gameObject.SetActive(true);
             volumeOn.gameObject.SetActive(false);

@@ -76,7 +76,7 @@ namespace SouthernPoker
 		/// </summary>
 		public static int GetRankBySymbol(string symbol) {
 			for (int i = 0; i < RANK_SYMBOLS.Length; i++) {
-				if (RANK_SYMBOLS[i].ToString ().Equals (symbol)) {
+				if (RANK_SYMBOLS[i].Equals (symbol)) {
 					return i;
 				}
 			}	
@@ -124,8 +124,7 @@ namespace SouthernPoker
 
 
 		public string toStringNumber() {
-			string str = rank + "-" + suit;
-			return str;
+			return rank + "-" + suit;
 		}
 
 		/// <summary>
