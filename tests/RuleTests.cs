@@ -4,7 +4,7 @@ using SouthernPoker;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules and branches the jobs rest on.</summary>
+/// <summary>The rules and branches that play rests on.</summary>
 public class RuleTests
 {
 	[Theory]

@@ -8,8 +8,8 @@ using SouthernPoker;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of JOBS.md, played through the scene the start builds.</summary>
-public class JobTests
+/// <summary>The game played through the scene the start builds, a test for each thing a player does.</summary>
+public class PlayTests
 {
 	// Hands no bot can declare xam with: pairs with gaps, and no quads.
 	const string BOT1 = "3c,3d,5c,5d,7c,7d,9c,9d,Jc,Jd";
